@@ -99,6 +99,13 @@ namespace AutoPdfSeAddIn
 
         #region Application Event Handlers
 
+        void AddOrRemoveAppEventHandlers(bool add)
+        {
+            if (add)
+                seAppEvents.AfterDocumentSave += seAppEvents_AfterDocumentSave;
+            else
+                seAppEvents.AfterDocumentSave -= seAppEvents_AfterDocumentSave;
+        }
 
         private void seAppEvents_BeforeCommandRun(int theCommandID)
         {
@@ -461,7 +468,7 @@ namespace AutoPdfSeAddIn
         private Boolean CategoryExists(SolidEdgeFramework.SolidEdgeDocument seDoc, String categoryName)
         {
             Boolean retVal = false;
-            foreach (SolidEdgeFramework.Properties properties in seDoc.Properties)
+            foreach (SolidEdgeFramework.Properties properties in (SolidEdgeFramework.PropertySets)seDoc.Properties)
             {
                 if (properties.Name == categoryName)
                 {
@@ -476,7 +483,7 @@ namespace AutoPdfSeAddIn
         {
             Boolean retVal = false;
             // Item(categoryName) is only reached after CategoryExists has confirmed the category.
-            foreach (SolidEdgeFramework.Property property in seDoc.Properties.Item(categoryName))
+            foreach (SolidEdgeFramework.Property property in ((SolidEdgeFramework.PropertySets)seDoc.Properties).Item(categoryName))
             {
                 if (property.Name == propertyName)
                 {
@@ -489,7 +496,7 @@ namespace AutoPdfSeAddIn
 
         private string GetProperty(SolidEdgeFramework.SolidEdgeDocument seDoc, string categoryName, string propertyName)
         {
-            SolidEdgeFramework.Property property = seDoc.Properties.Item(categoryName).Item(propertyName);
+            SolidEdgeFramework.Property property = ((SolidEdgeFramework.PropertySets)seDoc.Properties).Item(categoryName).Item(propertyName);
             // Convert.ToString turns any property value into text; a null value gives an empty
             // string.
             string retVal = System.Convert.ToString(property.Value);
@@ -500,7 +507,7 @@ namespace AutoPdfSeAddIn
         private List<string> GetPropertyNames(SolidEdgeFramework.SolidEdgeDocument seDoc)
         {
             List<string> retLst = new List<string>();
-            foreach (SolidEdgeFramework.Properties properties in seDoc.Properties)
+            foreach (SolidEdgeFramework.Properties properties in (SolidEdgeFramework.PropertySets)seDoc.Properties)
             {
                 foreach (SolidEdgeFramework.Property property in properties)
                 {

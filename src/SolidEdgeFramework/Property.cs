@@ -5,8 +5,8 @@ namespace SolidEdgeFramework {
     
     
     /// <summary>
-    /// Dual interface; only Name is declared, and its position in the vtable must match the type
-    /// library.
+    /// Dual interface; only Name and Value are declared, and their positions in the vtable must match
+    /// the type library.
     /// </summary>
     [ComImport()]
     [Guid("AED8FE63-3129-11D1-BC83-0800360E1E02")]
@@ -20,6 +20,17 @@ namespace SolidEdgeFramework {
         string Name {
             [DispId(1)]
             [return: MarshalAs(UnmanagedType.BStr)]
+            [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+        }
+        
+        /// <summary>
+        /// DispId 0 makes Value the default member; it arrives as a VARIANT.
+        /// </summary>
+        [DispId(0)]
+        object Value {
+            [DispId(0)]
+            [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             get;
         }

@@ -69,9 +69,6 @@ namespace SolidEdgeFramework
     /// <summary>
     /// Handler signature must match the dispatch event, with the document passed as IDispatch.
     /// </summary>
-    [
-    TypeLibType(TypeLibTypeFlags.FHidden)
-    ]
     public delegate void DISEApplicationEvents_AfterDocumentSaveEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object theDocument);
 
     #endregion
