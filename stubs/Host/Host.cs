@@ -10,14 +10,9 @@ namespace Host
 {
     public class Application : SolidEdgeFramework.Application, SolidEdgeFramework.DISEApplicationEvents_Event
     {
-        private bool displayAlerts = true;
         private string statusBar = string.Empty;
 
-        public bool DisplayAlerts
-        {
-            get { return displayAlerts; }
-            set { displayAlerts = value; }
-        }
+        public bool DisplayAlerts { get; set; } = true;
 
         public string StatusBar
         {
