@@ -22,14 +22,14 @@ namespace SolidEdgeFramework {
         [DispId(-4)]
         [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, Custom" +
             "Marshalers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         new System.Collections.IEnumerator GetEnumerator();
         
         [DispId(6)]
         string Name {
             [DispId(6)]
             [return: MarshalAs(UnmanagedType.BStr)]
-            [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             get;
         }
         
@@ -39,7 +39,7 @@ namespace SolidEdgeFramework {
         /// </summary>
         [DispId(0)]
         [return: MarshalAs(UnmanagedType.Interface)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         SolidEdgeFramework.Property Item([In] [MarshalAs(UnmanagedType.Struct)] object vIndex);
     }
 }

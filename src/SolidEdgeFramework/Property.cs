@@ -20,7 +20,7 @@ namespace SolidEdgeFramework {
         string Name {
             [DispId(1)]
             [return: MarshalAs(UnmanagedType.BStr)]
-            [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             get;
         }
         
@@ -31,7 +31,7 @@ namespace SolidEdgeFramework {
         object Value {
             [DispId(0)]
             [return: MarshalAs(UnmanagedType.Struct)]
-            [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             get;
         }
     }

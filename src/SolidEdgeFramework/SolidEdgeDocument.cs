@@ -5,15 +5,16 @@ namespace SolidEdgeFramework {
     
     
     /// <summary>
-    /// Dual interface binding; the vtable order of these members must match the type library.
+    /// Dispatch interface listing only the members used here; calls go by DispId, so each id must
+    /// match the type library.
     /// </summary>
     [ComImport()]
     [Guid("206144CB-E939-4CDC-A41D-4954AD3B0E4B")]
-    [InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface SolidEdgeDocument {
         
         [DispId(1)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void Activate();
         
         /// <summary>
@@ -23,7 +24,7 @@ namespace SolidEdgeFramework {
         string FullName {
             [DispId(9)]
             [return: MarshalAs(UnmanagedType.BStr)]
-            [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             get;
         }
         
@@ -33,7 +34,7 @@ namespace SolidEdgeFramework {
         /// PDF export.
         /// </summary>
         [DispId(35)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void SaveAs([In] [MarshalAs(UnmanagedType.BStr)] string NewName, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object IsATemplate, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object FileFormat, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object ReadOnlyEnforced, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object ReadOnlyRecommended, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object newstatus, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object CreateBackup, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object UpdateLinkInContainer, [In] [Optional()] [MarshalAs(UnmanagedType.Struct)] object UpdateAllLinksInContainer);
         
         /// <summary>
@@ -44,7 +45,7 @@ namespace SolidEdgeFramework {
         object Properties {
             [DispId(52)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
-            [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
             get;
         }
     }
