@@ -268,14 +268,15 @@ namespace AutoPdfSeAddIn
                         // Set the summary info.  Optional.
                         AssemblyDescriptionAttribute adi =
                             (AssemblyDescriptionAttribute)Attribute.GetCustomAttribute(t.Assembly, typeof(AssemblyDescriptionAttribute));
-                        regkey.CreateSubKey("Summary").SetValue("409", adi.Description);
+                        using (Microsoft.Win32.RegistryKey summaryKey = regkey.CreateSubKey("Summary"))
+                            summaryKey.SetValue("409", adi.Description);
                     }
 
                     // Implemented Categories subkey is required.
-                    regkey.CreateSubKey("Implemented Categories\\" + CATID.SolidEdgeAddIn);
+                    regkey.CreateSubKey("Implemented Categories\\" + CATID.SolidEdgeAddIn).Close();
 
                     // Register for available environments.
-                    regkey.CreateSubKey("Environment Categories\\" + CATID.SEDraft);
+                    regkey.CreateSubKey("Environment Categories\\" + CATID.SEDraft).Close();
                 }
             }
             catch
@@ -328,7 +329,7 @@ namespace AutoPdfSeAddIn
                 // The setting is "category\name", e.g. "Custom\DrawingNo" splits into category
                 // "Custom" and name "DrawingNo".
                 string propertyCategoryName = parts[0];
-                string propertyName = parts[1];
+                string propertyName = parts.Length > 1 ? parts[1] : string.Empty;
 
                 if (CategoryExists(seDoc, propertyCategoryName) && PropertyExists(seDoc, propertyCategoryName, propertyName))
                 {
@@ -376,7 +377,7 @@ namespace AutoPdfSeAddIn
                 if (seDocFileInfo.LastWriteTimeUtc.Ticks > exportFileFileInfo.LastWriteTimeUtc.Ticks)
                 {
                     // ask user for confirmation
-                    if (!overwrite && GetAppSetting("ConfirmOverwrite").Equals("True"))
+                    if (!overwrite && GetAppSetting("ConfirmOverwrite").Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         var msg = "Neutralformatdatei " + exportFilePath + " existiert bereits\nÜberschreiben?";
                         var caption = "Warnung";
