@@ -286,9 +286,6 @@ namespace AutoPdfSeAddIn
             {
                 if (regkey != null)
                     regkey.Close();
-
-                if (regkey != null)
-                    regkey.Close();
             }
         }
 
