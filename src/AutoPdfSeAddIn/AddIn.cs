@@ -529,9 +529,9 @@ namespace AutoPdfSeAddIn
             using (StreamWriter pathNamesLog = new StreamWriter(pathName, false))
             {
                 List<string> pathNames = GetPropertyNames(seDoc);
-                foreach (string pathName2 in pathNames)
+                foreach (string categoryAndPropertyName in pathNames)
                 {
-                    pathNamesLog.WriteLine(pathName2);
+                    pathNamesLog.WriteLine(categoryAndPropertyName);
                 }
                 pathNamesLog.Flush();
                 pathNamesLog.Close();
